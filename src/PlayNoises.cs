@@ -11,7 +11,7 @@ public class PlayNoises : MonoBehaviour
     public int randomHehoo;
 
     
-    void start()
+    void Start()
     {
         Green = this;
 
