@@ -54,7 +54,7 @@ public static class Program
 
     static void Click(string method, string[] number)
     {
-        foreach (var b in Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>())
+        foreach (var b in Engine.Active().OfType<MonoBehaviour>())
         {
             var m = b.GetType().GetMethod(method);
             if (m == null) continue;
@@ -67,7 +67,7 @@ public static class Program
     static void Show()
     {
         Console.WriteLine($"== {SceneManager.GetActiveScene().name}, timeScale {Time.timeScale}");
-        foreach (var c in Engine.objects.Where(o => o.activeSelf).SelectMany(o => o.components))
+        foreach (var c in Engine.Active())
         {
             var at = $"({c.transform.position.x:0.00}, {c.transform.position.y:0.00})";
             Console.Write(c switch

@@ -159,7 +159,7 @@ namespace UnityEngine
 
     public class Collider2D : Component
     {
-        public float radius = 0.5f;
+        public float radius;
         public bool isTrigger;
     }
 
@@ -272,8 +272,10 @@ namespace UnityEngine
             if (routine.MoveNext()) coroutines.Add((routine, Time.time + ((WaitForSeconds)routine.Current).seconds));
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+        // Inactive objects get no messages, no collisions and no clicks.
+        public static IEnumerable<Component> Active() => objects.Where(o => o.activeSelf).SelectMany(o => o.components);
+
+        static List<MonoBehaviour> Behaviours() => Active().OfType<MonoBehaviour>().ToList();
 
         // Messages are found by name, whatever their access.
         static void Call(Component c, string message, params object[] args) =>
@@ -287,7 +289,7 @@ namespace UnityEngine
         // Circle colliders: solid pairs that start to overlap collide, overlaps with a trigger stay.
         static void Physics()
         {
-            var all = objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<Collider2D>().ToList();
+            var all = Active().OfType<Collider2D>().ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
             {
