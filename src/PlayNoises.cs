@@ -23,7 +23,7 @@ public class PlayNoises : MonoBehaviour
     
     public void Noises()
     {
-        randomHehoo = RepeatCheck(Random.Range(0,9), 10);
+        randomHehoo = RepeatCheck(randomHehoo, 10);
 
         audio.PlayOneShot(hehoos[randomHehoo]);
         audio.Play();
