@@ -23,6 +23,8 @@ public class PlayerMove : MonoBehaviour
     public KeyCode pressDown;
     public KeyCode pressRight;
     public KeyCode pressLeft;
+    // Space is read in Update, where key-downs are seen once, and swung at the next fixed step.
+    private bool spacePressed;
     
     void Update()
     {
@@ -31,6 +33,7 @@ public class PlayerMove : MonoBehaviour
     if(!PauseMenu.GameIsPaused && !tutorial.TutorialIsOn)
         {
             rotatePlayer();
+            spacePressed |= Input.GetKeyDown(KeyCode.Space);
         }
     }
 
@@ -53,14 +56,16 @@ public class PlayerMove : MonoBehaviour
         float newYPosition = transform.position.y + yAxis;
         transform.position = new Vector2(newXPosition,newYPosition);
         
-        if(Input.GetKeyDown(KeyCode.Space))
+        if(spacePressed)
         {
+            spacePressed = false;
             swingingit();
         }
         // Velocity is set after moving, so it applies from the next step; no key held gives 0,
         // which idles the Speed animation.
         if (!Input.anyKey) 
         {
+            shiftPressed = false;
             playerVelocity = 0;
         }
         

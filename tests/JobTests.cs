@@ -68,7 +68,7 @@ public class JobTests
     public void SwingLasts088Seconds()
     {
         Open("GamePlay");
-        Do("Space", "*42");
+        Do("Space", "*43");
         Assert.True(Animator.GetBool("IsSwinging"));
         Do("*3");
         Assert.False(Animator.GetBool("IsSwinging"));
