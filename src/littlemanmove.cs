@@ -14,7 +14,7 @@ public class littlemanmove : MonoBehaviour
     /// <summary>
     /// Static and shared by every creature, copied from PlayerMove each frame.
     /// </summary>
-    private static bool status;
+    private static bool shiftPressed;
     void Start()
     {  
       timer = 0;
@@ -27,7 +27,7 @@ public class littlemanmove : MonoBehaviour
 
     void Update()
     {
-      status = PlayerMove.shiftPressed;
+      shiftPressed = PlayerMove.shiftPressed;
     }
     void FixedUpdate()
     {
@@ -69,7 +69,7 @@ public class littlemanmove : MonoBehaviour
     private void OnTriggerStay2D(Collider2D collision)
     {
       // Flees only while the player is inside this trigger and not holding shift.
-      if(collision.gameObject.tag == "Player Tag" && !status)
+      if(collision.gameObject.tag == "Player Tag" && !shiftPressed)
       {
         runAway();
       }
