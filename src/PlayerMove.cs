@@ -97,19 +97,19 @@ public class PlayerMove : MonoBehaviour
         // last check wins.
         if(Input.GetKeyDown(pressW) || Input.GetKeyDown(pressUp))
         {
-            GetComponent<Transform>().eulerAngles = new Vector3(0,0,0);
+            transform.eulerAngles = new Vector3(0,0,0);
         }
         if(Input.GetKeyDown(pressS)|| Input.GetKeyDown(pressDown))
         {
-            GetComponent<Transform>().eulerAngles = new Vector3(0,0,180);
+            transform.eulerAngles = new Vector3(0,0,180);
         }
         if(Input.GetKeyDown(pressD) || Input.GetKeyDown(pressRight))
         {
-            GetComponent<Transform>().eulerAngles = new Vector3(0,0,-90);
+            transform.eulerAngles = new Vector3(0,0,-90);
         }
         if(Input.GetKeyDown(pressA) || Input.GetKeyDown(pressLeft))
         {
-            GetComponent<Transform>().eulerAngles = new Vector3(0,0,90);
+            transform.eulerAngles = new Vector3(0,0,90);
         }
     }
 
