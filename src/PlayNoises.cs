@@ -23,7 +23,7 @@ public class PlayNoises : MonoBehaviour
     
     public void Noises()
     {
-        randomHehoo = RepeatCheck(randomHehoo, 10);
+        randomHehoo = RepeatCheck(randomHehoo, hehoos.Length);
 
         audio.PlayOneShot(hehoos[randomHehoo]);
         audio.Play();
