@@ -15,9 +15,8 @@ public class Timer : MonoBehaviour
         timerIsRunning = true;
 
         //gets scene name
-        Scene scene = SceneManager.GetActiveScene();
 	    // Cached once in Start to choose the level two game over scene.
-	    level = scene.name;
+	    level = SceneManager.GetActiveScene().name;
     }
 
     void Update()
